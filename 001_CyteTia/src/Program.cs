@@ -257,7 +257,7 @@ namespace CyteTia
                         RunType = args[0];
                         Update f = new Update();
                         f.StartPosition = FormStartPosition.CenterScreen;
-                        f.ShowDialog();
+                        Application.Run(f);
                     }
                     else
                     {

@@ -70,6 +70,7 @@ namespace CyteTia
                         Download  d = new Download();
                         d.StartPosition = FormStartPosition.CenterScreen;
                         d.ShowDialog();
+                        Application.Exit();
                     }
                     else
                     {
