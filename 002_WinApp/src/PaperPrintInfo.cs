@@ -219,11 +219,11 @@ namespace WinApp
             
             DataTable dtSize = filterProduct(PtypeID, MyTypeDT);     //根据选择的名称过滤得到该名称的产品尺寸集合
             DataTable dt = filterSize(dtSize);
-            cbSize.DataSource = dt;    //新建数据源表
 
             cbSize.DisplayMember = "FinishedSize";  //将显示的列名更换为产品尺寸
             // Downstream code reads cbSize.Text, not this value.
             cbSize.ValueMember = "PtypeID";         //值列名更换为类别
+            cbSize.DataSource = dt;    //新建数据源表
         }
 
         private void InitMaterialData()     //初始化产品纸张文字
@@ -235,9 +235,9 @@ namespace WinApp
             DataTable dtMaterial = GetMaterialBySize(PtypeID, size, MyTypeDT);
             DataTable dt = filterMaterial(dtMaterial);
 
-            cbMaterial.DataSource = dt;
             cbMaterial.DisplayMember = "material";    
             cbMaterial.ValueMember = "FinishedSize";
+            cbMaterial.DataSource = dt;
         }
 
         private void InitCountData()     //初始化产品数量
@@ -250,12 +250,12 @@ namespace WinApp
             DataTable dt = filterCount(dtCount);
             DataTable dt2 = filterUnit(dtCount);
 
-            cbCount.DataSource = dt;
             cbCount.DisplayMember = "quantity";
             cbCount.ValueMember = "material";
-            cb_Unit.DataSource = dt2;
+            cbCount.DataSource = dt;
             cb_Unit.DisplayMember = "unit";
             cb_Unit.ValueMember = "material";
+            cb_Unit.DataSource = dt2;
         }
 
         private void InitPriceData()     //初始化小计
@@ -270,9 +270,9 @@ namespace WinApp
             DataTable dtPrice = GetPriceByCount(PtypeID, size, Material, count, MyTypeDT);
             DataTable dt = filterPrice(dtPrice);
             cbPrice.Text = "0";
-            cbPrice.DataSource = dt;
             cbPrice.DisplayMember = "amount";
             cbPrice.ValueMember = "quantity";//select option value
+            cbPrice.DataSource = dt;
 
             // With no matching price row the text is forced to "0". That hides the order button in
             // the callers.
@@ -434,10 +434,9 @@ namespace WinApp
                     }
                     else if (PtypeID == "1")
                     {
-                        // In a filter expression AND binds tighter than OR. Any row whose
-                        // FinishedSize contains A4 is therefore included whatever its PtypeID,
-                        // IsOnShelf or Face.
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='V' AND material NOT LIKE '%{2}%' OR FinishedSize LIKE '%{1}%' ", PtypeID, strPaperHead, strPaper);         //名片只有報價指定的大小正面，頭版頭頁一張是藝術填色，所以沒有模造紙
+                        // The OR is grouped, so an A4 row joins only with this PtypeID, on
+                        // shelf and face V, whatever its material.
+                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='V' AND (material NOT LIKE '%{2}%' OR FinishedSize LIKE '%{1}%') ", PtypeID, strPaperHead, strPaper);         //名片只有報價指定的大小正面，頭版頭頁一張是藝術填色，所以沒有模造紙
                     }
                     else
                     {   //身份證
