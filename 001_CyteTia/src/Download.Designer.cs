@@ -113,18 +113,23 @@ namespace CyteTia
                     {
                         downloadedLength += file.Length;
                     }
-                    if (downloadedLength < Program.TotalLength)
+                    // The controls are set on their own thread: under Mono, drawing them from
+                    // this thread corrupts the window system's state.
+                    Invoke((System.Windows.Forms.MethodInvoker)delegate
                     {
-                        UpdateProgressBar.Value = (int)(downloadedLength * 1000L / Program.TotalLength);
-                    }
-                    else
-                    {
-                        downloadedLength = Program.TotalLength;
-                        UpdateProgressBar.Value = 1000;
-                    }
+                        if (downloadedLength < Program.TotalLength)
+                        {
+                            UpdateProgressBar.Value = (int)(downloadedLength * 1000L / Program.TotalLength);
+                        }
+                        else
+                        {
+                            downloadedLength = Program.TotalLength;
+                            UpdateProgressBar.Value = 1000;
+                        }
 
-                    int percent = (int)(downloadedLength * 100L / Program.TotalLength);
-                    PercentOfDownload.Text = percent.ToString() + "%";
+                        int percent = (int)(downloadedLength * 100L / Program.TotalLength);
+                        PercentOfDownload.Text = percent.ToString() + "%";
+                    });
                 } while (downloadedLength < Program.TotalLength);
             }
             catch (Exception)
