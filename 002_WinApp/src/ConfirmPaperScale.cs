@@ -125,7 +125,7 @@ namespace WinApp
         private void ConfirmPaperScale_FormClosing(object sender, FormClosingEventArgs e)
         {
             ClientData.SendMSG(ClientData.WebPrint_Client_Cancel, 0, 0, "Cancel", 0);  //send cancel msg to WebPrint.
-            Application.Exit();
+            if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();  // Mono raises this again from Application.Exit
         }
     }
 }

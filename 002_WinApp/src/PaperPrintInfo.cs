@@ -105,12 +105,12 @@ namespace WinApp
         private void NewPaperInfo_FormClosed(object sender, FormClosedEventArgs e)
         {
             ClientData.SendMSG(ClientData.WebPrint_Client_Cancel, 0, 0, "Cancel", 0);  //send cancel msg to WebPrint.
-            Application.Exit();
+            if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();  // Mono raises this again from Application.Exit
         }
         private void NewPaperInfo_FormClosing(object sender, FormClosingEventArgs e)
         {
             ClientData.SendMSG(ClientData.WebPrint_Client_Cancel, 0, 0, "Cancel", 0);  //send cancel msg to WebPrint.
-            Application.Exit();
+            if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();  // Mono raises this again from Application.Exit
         }
         #endregion
 

@@ -1290,7 +1290,7 @@ namespace WinApp
             // Also runs when Application.Exit closes the form, so this cancel message follows any
             // finish message that was sent just before.
             ClientData.SendMSG(ClientData.WebPrint_Client_Cancel, 0, 0, "Cancel", 0);
-            Application.Exit();
+            if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();  // Mono raises this again from Application.Exit
         }
 
     } // End of Class "Upload"

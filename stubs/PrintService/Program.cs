@@ -147,8 +147,8 @@ namespace PrintService
             ServiceHost host = new ServiceHost(typeof(PrintService), new Uri(root));
             BasicHttpBinding binding = new BasicHttpBinding { MaxReceivedMessageSize = 200L * 1024 * 1024 };
             binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
-            foreach (string service in new[] { "Service.asmx", "WebPrinting.asmx", "WebPrintService.asmx" })
-                host.AddServiceEndpoint(typeof(IPrintService), binding, service);
+            // One address for all of WinApp's proxies: Mono's ServiceHost answers only its first endpoint.
+            host.AddServiceEndpoint(typeof(IPrintService), binding, "PrintService.asmx");
             host.Open();
             Console.WriteLine("PrintService listening on " + root);
             System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);

@@ -15,7 +15,7 @@ namespace WinApp.Properties {
 
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8731/Service.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8731/PrintService.asmx")]
         public string WinApp_MyService_Service {
             get {
                 return ((string)(this["WinApp_MyService_Service"]));
@@ -24,7 +24,7 @@ namespace WinApp.Properties {
 
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8731/WebPrinting.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8731/PrintService.asmx")]
         public string WinApp_UploadService_WebPrinting {
             get {
                 return ((string)(this["WinApp_UploadService_WebPrinting"]));
@@ -33,7 +33,7 @@ namespace WinApp.Properties {
 
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8731/WebPrintService.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8731/PrintService.asmx")]
         public string WinApp_WebServer_WebPrintService {
             get {
                 return ((string)(this["WinApp_WebServer_WebPrintService"]));
