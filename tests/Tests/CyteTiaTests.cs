@@ -1,0 +1,175 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using CyteTia;
+using Microsoft.Win32;
+using Xunit;
+
+[Collection("Programs")]
+public class CyteTiaTests
+{
+    const string DownloadAndUpdate = "OK;wait:PercentOfDownload=100%;wait:UpdateProgressBar=1000;click:DoUpdate;OK";
+    static readonly string ServerList = Path.Combine(Programs.Root, "stubs", "UpdateServer", "FileList.xml");
+
+    public CyteTiaTests()
+    {
+        Program.RM = new ResourceManager("CyteTia.Properties.Language.ENG", typeof(Program).Assembly);
+    }
+
+    static string Text(string key)
+    {
+        return Program.RM.GetString("@" + key);
+    }
+
+    static string Ini(string folder)
+    {
+        return Path.Combine(folder, "CyteTia.ini");
+    }
+
+    [Fact]
+    public void ManualUpdateDownloadsCopiesEachFileToItsPathAndWritesTheFileList()
+    {
+        string folder = Programs.NewFolder();
+        Run run = Programs.Run(folder, DownloadAndUpdate, "CyteTia", "Manual");
+
+        Assert.Equal(new[] { Text("HasNewFile"), Text("UpdateSuccess") }, run.Boxes);
+        Assert.Contains("PercentOfDownload=100%", run.Lines);
+        Assert.True(run.Ended);
+        string served = Path.Combine(Programs.Root, "stubs", "UpdateServer", "Update", "PMagic");
+        Assert.Equal(File.ReadAllText(Path.Combine(served, "Execute.ini")), File.ReadAllText(Path.Combine(folder, "Execute.ini")));
+        Assert.Equal(File.ReadAllText(Path.Combine(served, "Template.txt")), File.ReadAllText(Path.Combine(folder, "Templates", "Template.txt")));
+        XElement list = XDocument.Load(Path.Combine(folder, "FileList.xml")).Root;
+        Assert.Equal("PMagic", list.Attribute("ProductName").Value);
+        Assert.Equal(new[] { "Execute.ini 1.0.1", "Template.txt 1.0.1" },
+            list.Elements("file").Select(f => f.Attribute("Name").Value + " " + f.Attribute("Version").Value));
+    }
+
+    [Fact]
+    public void RunAgainSaysNoNewFileAndAutoShowsNothing()
+    {
+        string folder = Programs.NewFolder();
+        Programs.Run(folder, DownloadAndUpdate, "CyteTia", "Manual");
+
+        Run manual = Programs.Run(folder, "OK", "CyteTia", "Manual");
+        Assert.Equal(new[] { Text("NoNewFile") }, manual.Boxes);
+        Assert.True(manual.Ended);
+        Run auto = Programs.Run(folder, "", "CyteTia", "Auto");
+        Assert.Empty(auto.Boxes);
+        Assert.True(auto.Ended);
+    }
+
+    [Fact]
+    public void ServerStoppedSaysConnectTimeoutAndNoOrAnUnknownArgumentEndsSilently()
+    {
+        string folder = Programs.NewFolder();
+        Run none = Programs.Run(folder, "", "CyteTia");
+        Assert.Empty(none.Boxes);
+        Assert.True(none.Ended);
+        Run unknown = Programs.Run(folder, "", "CyteTia", "Update");
+        Assert.Empty(unknown.Boxes);
+        Assert.False(unknown.Ended);
+
+        Programs.Replace(Ini(folder), ":8730/", ":" + Programs.FreePort() + "/");
+        Run stopped = Programs.Run(folder, "OK", "CyteTia", "Manual");
+        Assert.Equal(new[] { Text("ConnectTimeout") }, stopped.Boxes);
+        Assert.False(stopped.Ended);
+    }
+
+    [Fact]
+    public void CancelDuringTheDownloadAsksFirstAndLaterEndsWithoutCopying()
+    {
+        string folder = Programs.NewFolder();
+        Run later = Programs.Run(folder, "OK;click:CancelUpdate", "CyteTia", "Manual");
+        Assert.Equal(new[] { Text("HasNewFile") }, later.Boxes);
+        Assert.False(File.Exists(Path.Combine(folder, "Execute.ini")));
+        Assert.False(File.Exists(Path.Combine(folder, "FileList.xml")));
+
+        // A server that gives the file list and never answers for a file: the download goes on.
+        int port = Programs.FreePort();
+        HttpListener server = new HttpListener();
+        server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        server.Start();
+        new Thread(() =>
+        {
+            while (true)
+            {
+                HttpListenerContext request = server.GetContext();
+                if (request.Request.Url.AbsolutePath == "/FileList.xml")
+                {
+                    byte[] list = File.ReadAllBytes(ServerList);
+                    request.Response.OutputStream.Write(list, 0, list.Length);
+                    request.Response.Close();
+                }
+            }
+        }) { IsBackground = true }.Start();
+        Programs.Replace(Ini(folder), ":8730/", ":" + port + "/");
+
+        Run cancel = Programs.Run(folder, "OK;click:CancelDownload;Cancel;click:CancelDownload;OK", "CyteTia", "Manual");
+        Assert.Equal(new[] { Text("HasNewFile"), Text("IfCancelUpdate"), Text("IfCancelUpdate") }, cancel.Boxes);
+        Assert.False(File.Exists(Path.Combine(folder, "Execute.ini")));
+        server.Stop();
+    }
+
+    [Fact]
+    public void WriteRegWritesTheVersionIntoTheRegistryAndTurnsItselfOff()
+    {
+        string folder = Programs.NewFolder();
+        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\PMagic"))
+            key.SetValue("Version", "0.9.0");
+        Programs.Replace(Ini(folder), "WriteReg=false", "WriteReg=true");
+
+        Assert.True(Programs.Run(folder, "", "CyteTia").Ended);
+        using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\PMagic"))
+            Assert.Equal("1.0.0", key.GetValue("Version"));
+        Assert.Equal("false", Program.GetUpdateData("Common", "WriteReg", Ini(folder)));
+        Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\PMagic");
+    }
+
+    [Fact]
+    public void ADownloadedSizeThatDoesNotMatchFailsTheDownload()
+    {
+        Program.DownloadUrl = "http://127.0.0.1:8730/";
+        Program.ServerUpdateFolder = "Update";
+        Program.UpdateFolder = "PMagic";
+        Program.UpdatePath = "/CyteTiaTests/";
+        Program.NeedUpdateFileList.Clear();
+        Program.NeedUpdateFileList.Add(new DownloadFile { Name = "Execute.ini", Size = 1 });
+
+        using (Download download = new Download())
+        {
+            download.StartDownloadUpdateFile();
+            Assert.Equal(Text("DownloadFileFail"), Programs.Field<Label>(download, "WorkInfo").Text);
+            Assert.False(Programs.Field<Button>(download, "DoUpdate").Enabled);
+        }
+    }
+
+    [Fact]
+    public void AFileListWithoutTheProductGivesNoFileAndNoUpdateFolder()
+    {
+        ArrayList files = new ArrayList();
+        Program.UpdateFolder = "";
+        Programs.Call(typeof(Program), "ConvertToList", "WinApp", ServerList, files);
+        Assert.Empty(files);
+        Assert.Equal("", Program.UpdateFolder);
+    }
+
+    [Fact]
+    public void OnlyNewFilesAndFilesOfAnotherVersionAreCountedAndDownloaded()
+    {
+        Program.NeedUpdateFileList.Clear();
+        Program.TotalLength = 0;
+        Programs.Call(typeof(Program), "ConvertToList", "PMagic", ServerList, Program.NeedUpdateFileList);
+        DownloadFile[] local = { new DownloadFile { Name = "Execute.ini", Version = "1.0.0" }, new DownloadFile { Name = "Template.txt", Version = "1.0.1" } };
+
+        using (CyteTia.Update update = new CyteTia.Update())
+            Assert.Equal(1, Programs.Call(update, "CheckUpdate", new object[] { local }));
+        Assert.Equal(new[] { true, false }, Program.NeedUpdateFileList.Cast<DownloadFile>().Select(f => f.CanUpdate));
+        Assert.Equal(new FileInfo(Path.Combine(Programs.Root, "stubs", "UpdateServer", "Update", "PMagic", "Execute.ini")).Length, Program.TotalLength);
+    }
+}
