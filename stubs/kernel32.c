@@ -92,9 +92,10 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
     unix_path(file, path, sizeof path);
     if ((f = fopen(path, "r")) != NULL) {
         fseek(f, 0, SEEK_END);
-        text = malloc((size_t)ftell(f) + 1);
+        len = (size_t)ftell(f);
+        text = malloc(len + 1);
         rewind(f);
-        len = fread(text, 1, 1 << 30, f);
+        len = fread(text, 1, len, f);
         text[len] = '\0';
         fclose(f);
     }
