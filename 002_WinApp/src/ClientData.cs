@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.IO;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
