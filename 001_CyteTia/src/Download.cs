@@ -458,7 +458,7 @@ namespace CyteTia
 
         private void CancelUpdate_Click(object sender, EventArgs e)
         {
-            System.Windows.Forms.Application.Exit();
+            Close();  // Mono's Application.Exit raises FormClosing under its lock, where Environment.Exit hangs
 
         }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Resources;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -81,38 +82,55 @@ public class CyteTiaTests
         Assert.False(stopped.Ended);
     }
 
-    [Fact]
-    public void CancelDuringTheDownloadAsksFirstAndLaterEndsWithoutCopying()
+    /// <summary>
+    /// Points the folder's CyteTia at a server on this machine whose list names one file of 2 MB.
+    /// It sends that file when <paramref name="sendsTheFile"/> is set, and otherwise never answers
+    /// for it, so that the download goes on.
+    /// </summary>
+    static HttpListener Serve(string folder, bool sendsTheFile)
     {
-        string folder = Programs.NewFolder();
-        Run later = Programs.Run(folder, "OK;click:CancelUpdate", "CyteTia", "Manual");
-        Assert.Equal(new[] { Text("HasNewFile") }, later.Boxes);
-        Assert.False(File.Exists(Path.Combine(folder, "Execute.ini")));
-        Assert.False(File.Exists(Path.Combine(folder, "FileList.xml")));
-
-        // A server that gives the file list and never answers for a file: the download goes on.
         int port = Programs.FreePort();
         HttpListener server = new HttpListener();
         server.Prefixes.Add("http://127.0.0.1:" + port + "/");
         server.Start();
+        byte[] list = Encoding.UTF8.GetBytes("<FileList><product ProductName=\"PMagic\" UpdateFolder=\"PMagic\">"
+            + "<file Name=\"Large.bin\" Version=\"1.0.1\" Path=\"\" Method=\"Copy\" Size=\"2000000\" /></product></FileList>");
         new Thread(() =>
         {
             while (true)
             {
                 HttpListenerContext request = server.GetContext();
-                if (request.Request.Url.AbsolutePath == "/FileList.xml")
+                byte[] body = request.Request.Url.AbsolutePath == "/FileList.xml" ? list : sendsTheFile ? new byte[2000000] : null;
+                if (body != null)
                 {
-                    byte[] list = File.ReadAllBytes(ServerList);
-                    request.Response.OutputStream.Write(list, 0, list.Length);
+                    request.Response.OutputStream.Write(body, 0, body.Length);
                     request.Response.Close();
                 }
             }
         }) { IsBackground = true }.Start();
         Programs.Replace(Ini(folder), ":8730/", ":" + port + "/");
+        return server;
+    }
 
+    [Fact]
+    public void CancelDuringTheDownloadAsksFirstAndLaterEndsWithoutCopying()
+    {
+        string folder = Programs.NewFolder();
+        HttpListener server = Serve(folder, true);
+        System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+        Run later = Programs.Run(folder, "OK;click:CancelUpdate", "CyteTia", "Manual");
+        // Through Application.Exit, Mono's shutdown hung here until it gave up, some 40 s later.
+        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), "Later did not end the process");
+        Assert.Equal(new[] { Text("HasNewFile") }, later.Boxes);
+        Assert.False(File.Exists(Path.Combine(folder, "Large.bin")));
+        Assert.False(File.Exists(Path.Combine(folder, "FileList.xml")));
+        server.Stop();
+
+        folder = Programs.NewFolder();
+        server = Serve(folder, false);
         Run cancel = Programs.Run(folder, "OK;click:CancelDownload;Cancel;click:CancelDownload;OK", "CyteTia", "Manual");
         Assert.Equal(new[] { Text("HasNewFile"), Text("IfCancelUpdate"), Text("IfCancelUpdate") }, cancel.Boxes);
-        Assert.False(File.Exists(Path.Combine(folder, "Execute.ini")));
+        Assert.False(File.Exists(Path.Combine(folder, "Large.bin")));
         server.Stop();
     }
 
