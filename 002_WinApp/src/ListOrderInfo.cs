@@ -18,6 +18,7 @@ namespace WinApp
         {
             label_Order = new System.Windows.Forms.Label();
             btn_GotoUpload = new System.Windows.Forms.Button();
+            btn_BacktoPaperPrintInfo = new System.Windows.Forms.Button();
             SuspendLayout();
             // 
             // label_Order
@@ -37,12 +38,23 @@ namespace WinApp
             btn_GotoUpload.UseVisualStyleBackColor = true;
             btn_GotoUpload.Click += new System.EventHandler(this.btn_GotoUpload_Click);
             // 
+            // btn_BacktoPaperPrintInfo
+            // 
+            btn_BacktoPaperPrintInfo.Location = new System.Drawing.Point(399, 406);
+            btn_BacktoPaperPrintInfo.Name = "btn_BacktoPaperPrintInfo";
+            btn_BacktoPaperPrintInfo.Size = new System.Drawing.Size(88, 28);
+            btn_BacktoPaperPrintInfo.TabIndex = 2;
+            btn_BacktoPaperPrintInfo.Text = "上一步";
+            btn_BacktoPaperPrintInfo.UseVisualStyleBackColor = true;
+            btn_BacktoPaperPrintInfo.Click += new System.EventHandler(this.btn_BacktoPaperPrintInfo_Click);
+            // 
             // ListOrderInfo
             // 
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             ClientSize = new System.Drawing.Size(607, 466);
             Controls.Add(label_Order);
             Controls.Add(btn_GotoUpload);
+            Controls.Add(btn_BacktoPaperPrintInfo);
             FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             MaximizeBox = false;
             MinimizeBox = false;
@@ -56,6 +68,7 @@ namespace WinApp
 
         private Label label_Order;
         private Button btn_GotoUpload;
+        private Button btn_BacktoPaperPrintInfo;
 
         private void ListOrderInfo_Load(object sender, EventArgs e)
         {
@@ -70,6 +83,14 @@ namespace WinApp
         {
             Hide();
             Upload frm = new Upload();
+            frm.StartPosition = FormStartPosition.CenterScreen;
+            frm.Show();
+        }
+
+        private void btn_BacktoPaperPrintInfo_Click(object sender, EventArgs e)
+        {
+            Hide();
+            PaperPrintInfo frm = new PaperPrintInfo();
             frm.StartPosition = FormStartPosition.CenterScreen;
             frm.Show();
         }

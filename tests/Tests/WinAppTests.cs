@@ -152,18 +152,23 @@ public class WinAppTests
     }
 
     [Fact]
-    public void CancelAndBackOnTheUploadScreenAskFirst()
+    public void CancelAndBackOnTheUploadScreenAskFirstAndTheSummaryLeadsBackToThePaperScreen()
     {
         // A service that takes the upload and never answers: the upload goes on.
         TcpListener service = new TcpListener(IPAddress.Loopback, 0);
         service.Start();
         string folder = Programs.NewFolder();
         string[] order = Order(folder);
+        string rescale = "click:btn_GotoOrderList;send:WebPrint_Ap_Rescale,1,0," + folder + ";";
 
-        Run run = Programs.RunUntil("btn_GotoUpload=確認訂購", folder, "url:WinApp_UploadService_WebPrinting=" + ((IPEndPoint)service.LocalEndpoint).Port + ";"
-            + string.Format(ToUpload, folder) + "click:btn_CancelUpload;Cancel;click:btn_BacktoOrderList;OK;wait:btn_GotoUpload=確認訂購", order);
+        Run run = Programs.RunUntil("btn_Next=下一步", folder, "url:WinApp_UploadService_WebPrinting=" + ((IPEndPoint)service.LocalEndpoint).Port + ";"
+            + "click:cBox_DoublePrint;wait:txt_Subtotal=450;" + rescale + "click:btn_Next;click:btn_GotoUpload;click:btn_CancelUpload;Cancel;"
+            + "click:btn_BacktoOrderList;OK;click:btn_BacktoPaperPrintInfo;wait:txt_Subtotal=450;" + rescale + "wait:btn_Next=下一步", order);
         Assert.Equal(new[] { "確定要取消上傳嗎？", "確定要取消上傳嗎？" }, run.Boxes);
-        Assert.Equal(2, run.Lines.Count(l => l == "form: ListOrderInfo"));
+        Assert.Equal(new[] { "PaperPrintInfo", "ConfirmPaperScale", "ListOrderInfo", "Upload", "ListOrderInfo", "PaperPrintInfo", "ConfirmPaperScale" },
+            run.Lines.Where(l => l.StartsWith("form: ")).Select(l => l.Substring(6)));
+        // The paper screen shows again with double print ticked: the price of face W.
+        Assert.Equal(2, run.Lines.Count(l => l == "txt_Subtotal=450"));
         Assert.False(File.Exists(order.Last()));
         service.Stop();
     }
