@@ -184,8 +184,12 @@ namespace CyteTia
         public void StartDownloadUpdateFile()
         {
             // 将静态库中的中文信息读到各个展示性字符窗口中
-            WorkInfo.Text = Program.GetWindowText("StringTable", "WorkInfo1");
-            PercentOfDownload.Text = "0%";
+            // This runs on the download thread: the controls are set on the form's own thread.
+            Invoke((MethodInvoker)delegate
+            {
+                WorkInfo.Text = Program.GetWindowText("StringTable", "WorkInfo1");
+                PercentOfDownload.Text = "0%";
+            });
            
 
 
@@ -281,24 +285,29 @@ namespace CyteTia
 
 
                     // 将静态库中的中文信息读到各个展示性字符窗口中
-                    WorkInfo.Text = Program.GetWindowText("StringTable", "WorkInfo2");
+                    Invoke((MethodInvoker)delegate
+                    {
+                        WorkInfo.Text = Program.GetWindowText("StringTable", "WorkInfo2");
 
-                    stateOfDownLoad = StateOfDownLoad.Success_DownLoad;
+                        stateOfDownLoad = StateOfDownLoad.Success_DownLoad;
 
-                    CancelDownload.Enabled = false;
+                        CancelDownload.Enabled = false;
 
-                    DoUpdate.Enabled = true;
+                        DoUpdate.Enabled = true;
 
-                    CancelUpdate.Enabled = true;
+                        CancelUpdate.Enabled = true;
 
-                    this.TopMost = false; // 下载完成后其他窗口能看见
+                        this.TopMost = false; // 下载完成后其他窗口能看见
+                    });
                 }
 
             }
             catch (Exception e)
             {
-                WorkInfo.Text = Program.GetWindowText("StringTable", "DownloadFileFail");
-               
+                Invoke((MethodInvoker)delegate
+                {
+                    WorkInfo.Text = Program.GetWindowText("StringTable", "DownloadFileFail");
+                });
                 return;
             }
         }       

@@ -161,7 +161,17 @@ public class CyteTiaTests
 
         using (Download download = new Download())
         {
-            download.StartDownloadUpdateFile();
+            // As the form's Load does, the download runs on a thread of its own; a control set
+            // from that thread throws with the check that Windows makes under a debugger.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            Assert.NotEqual(IntPtr.Zero, download.Handle);
+            Exception error = null;
+            Thread downloading = new Thread(() => { try { download.StartDownloadUpdateFile(); } catch (Exception e) { error = e; } });
+            downloading.Start();
+            for (int i = 0; i < 600 && downloading.IsAlive; i++, Thread.Sleep(50))
+                Application.DoEvents();
+            Control.CheckForIllegalCrossThreadCalls = false;
+            Assert.Null(error);
             Assert.Equal(Text("DownloadFileFail"), Programs.Field<Label>(download, "WorkInfo").Text);
             Assert.False(Programs.Field<Button>(download, "DoUpdate").Enabled);
         }
