@@ -454,7 +454,7 @@ namespace CyteTia
             }
             catch (Exception e)
             {
-                System.Windows.Forms.Application.Exit();
+                throw;  // the caller reports the failure instead of the success
             }
 
         }

@@ -49,6 +49,13 @@ public class CyteTiaTests
         Assert.Equal("PMagic", list.Attribute("ProductName").Value);
         Assert.Equal(new[] { "Execute.ini 1.0.1", "Template.txt 1.0.1" },
             list.Elements("file").Select(f => f.Attribute("Name").Value + " " + f.Attribute("Version").Value));
+
+        // A file list that cannot be written (a folder stands in its place) fails the update.
+        folder = Programs.NewFolder();
+        Directory.CreateDirectory(Path.Combine(folder, "FileList.xml"));
+        run = Programs.Run(folder, DownloadAndUpdate, "CyteTia", "Manual");
+        Assert.Equal(new[] { Text("HasNewFile"), Text("CoverFileFail") }, run.Boxes);
+        Assert.True(run.Ended);
     }
 
     [Fact]
