@@ -142,6 +142,8 @@ namespace CyteTia
         [STAThread]
         static void Main(string[] args)
         {
+            Boolean boolRun;
+            Mutex mutex = new Mutex(true, "CYTETIA", out boolRun);
             #region 刪除之前下載的檔案
             UpdatePath = GetUpdateData("Common", "UpdatePath", IniFile);
             string tempUpdatePathFolder = LocalAppData + UpdatePath;
@@ -149,7 +151,7 @@ namespace CyteTia
             {
                 Directory.CreateDirectory(tempUpdatePathFolder);
             }
-            else
+            else if (boolRun)  // not while another instance is downloading into it
             {
                 DeleteAllFile(tempUpdatePathFolder);
             }
@@ -163,8 +165,6 @@ namespace CyteTia
             }
             #endregion
 
-            Boolean boolRun;
-            Mutex mutex = new Mutex(true, "CYTETIA", out boolRun);
             if (boolRun)
             {
                 #region 讀取語言檔
