@@ -19,9 +19,9 @@ namespace CyteTia
         [StructLayout(LayoutKind.Sequential)]
         public struct COPYDATASTRUCT
         {
-            public Int32 dwData;
+            public IntPtr dwData;
             public Int32 cbData;
-            public Int32 lpData;
+            public IntPtr lpData;
         }
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace CyteTia
             if (result != 0)
             {
                 COPYDATASTRUCT cds;
-                cds.dwData = MsgType;
+                cds.dwData = (IntPtr)MsgType;
                 WebStruct tmp = new WebStruct();
                 tmp.data1 = val1;
                 tmp.data2 = val2;
@@ -348,7 +348,7 @@ namespace CyteTia
                 //將結構體複製到非託管的記憶體空間
                 Marshal.StructureToPtr(tmp, tempPtr, true);
 
-                cds.lpData = (int)tempPtr;
+                cds.lpData = tempPtr;
                 cds.cbData = structSize;
 
                 SendMessage(result, WM_COPYDATA, 0, ref cds);

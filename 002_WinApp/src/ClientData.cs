@@ -95,7 +95,7 @@ namespace WinApp
             if (result != 0)
             {
                 PaperPrintInfo.COPYDATASTRUCT cds;
-                cds.dwData = msg;
+                cds.dwData = (IntPtr)msg;
                 PaperPrintInfo.WebStruct tmp = new PaperPrintInfo.WebStruct();
                 tmp.data1 = val1;
                 tmp.data2 = val2;
@@ -108,7 +108,7 @@ namespace WinApp
                 //將結構體複製到非託管的記憶體空間
                 Marshal.StructureToPtr(tmp, tempPtr, true);
 
-                cds.lpData = (int)tempPtr;
+                cds.lpData = tempPtr;
                 cds.cbData = structSize;
 
                 SendMessage(result, WM_COPYDATA, 0, ref cds);

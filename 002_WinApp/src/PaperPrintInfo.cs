@@ -612,13 +612,14 @@ namespace WinApp
         }
 
         /// <summary>
-        /// Field order and sizes must match what the sender writes.
+        /// Win32's COPYDATASTRUCT: dwData and lpData are pointer-sized, as Windows delivers and
+        /// reads it in a process of either bitness.
         /// </summary>
         public struct COPYDATASTRUCT    //接到一組資訊，並轉型為DATASTRUCT
         {
-            public int dwData;
+            public IntPtr dwData;
             public int cbData;
-            public int lpData;
+            public IntPtr lpData;
         }
 
         public struct WebStruct //接到一組資訊，並轉型為DATASTRUCT
@@ -645,8 +646,8 @@ namespace WinApp
                     Type mytype = cds.GetType();
                     cds = (COPYDATASTRUCT)m.GetLParam(mytype);
 
-                    int n = cds.dwData;
-                    IntPtr ptr = new IntPtr(cds.lpData);
+                    int n = (int)cds.dwData;
+                    IntPtr ptr = cds.lpData;
                                         
                     if (n == ClientData.WebPrint_Ap_Rescale)
                     {

@@ -4,8 +4,8 @@
 //   click:Name           click the control Name once it is visible and enabled (a check box toggles)
 //   select:Name=N        select item N of the combo box Name
 //   wait:Name=Value      wait until the control's text (a progress bar's value) is Value
-//   send:Code,d1,d2,path deliver WM_COPYDATA with ClientData.Code to the paper form, laid out as
-//                        32-bit Windows does (pointer fields of 32 bits)
+//   send:Code,d1,d2,path deliver WM_COPYDATA with ClientData.Code to the paper form, as Windows
+//                        delivers it to a process of this bitness
 //   url:Setting=Port     point one of WinApp's web service settings at another port on this machine
 // It prints what it sees, a line each: "box: text", "form: Name", "Name=Value", "end".
 using System;
@@ -74,20 +74,16 @@ static class Driver
         Console.Out.Flush();
     }
 
-    [DllImport("libc")]
-    static extern IntPtr mmap(IntPtr addr, UIntPtr length, int prot, int flags, int fd, IntPtr offset);
-
     static void Send(Form form, string[] data)
     {
-        // The design program is a 32-bit Windows program: lpData is a 32-bit pointer, so the data
-        // lie below 2 GiB (MAP_32BIT).
-        IntPtr low = mmap(IntPtr.Zero, (UIntPtr)4096, 3, 0x22 | 0x40, -1, IntPtr.Zero);
+        // Windows copies the sender's data into this process and lays COPYDATASTRUCT out for it.
         var web = new WinApp.PaperPrintInfo.WebStruct { data1 = int.Parse(data[1]), data2 = int.Parse(data[2]), data3 = new byte[260] };
         System.Text.Encoding.Default.GetBytes(data[3]).CopyTo(web.data3, 0);
-        Marshal.StructureToPtr(web, low, false);
+        IntPtr copy = Marshal.AllocHGlobal(Marshal.SizeOf(web));
+        Marshal.StructureToPtr(web, copy, false);
         var cds = new WinApp.PaperPrintInfo.COPYDATASTRUCT {
-            dwData = (int)typeof(WinApp.ClientData).GetField(data[0]).GetValue(null),
-            cbData = Marshal.SizeOf(web), lpData = (int)low };
+            dwData = (IntPtr)(int)typeof(WinApp.ClientData).GetField(data[0]).GetValue(null),
+            cbData = Marshal.SizeOf(web), lpData = copy };
         IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(cds));
         Marshal.StructureToPtr(cds, lParam, false);
         object[] message = { Message.Create(form.Handle, 0x004A, IntPtr.Zero, lParam) };
