@@ -484,7 +484,7 @@ namespace CyteTia
                 RegistryKey regKey;
                 if ((regKey = regLocalMachine.OpenSubKey(RegPath64, true)) != null)
                 {
-                    string Version = regKey.GetValue("Version").ToString();
+                    string Version = regKey.GetValue("Version", "").ToString();
                     if (!Version.Equals(EXE_Version))
                     {
                         regKey.SetValue("Version", EXE_Version);
@@ -493,7 +493,7 @@ namespace CyteTia
                 else
                 {
                     regKey = regLocalMachine.OpenSubKey(RegPath32, true);
-                    string Version = regKey.GetValue("Version").ToString();
+                    string Version = regKey.GetValue("Version", "").ToString();
                     if (!Version.Equals(EXE_Version))
                     {
                         regKey.SetValue("Version", EXE_Version);
@@ -538,7 +538,7 @@ namespace CyteTia
                 RegistryKey regKey;
                 if ((regKey = regLocalMachine.OpenSubKey(RegPath64, true)) != null)
                 {
-                    string RegisterVersion = regKey.GetValue("Version").ToString();
+                    string RegisterVersion = regKey.GetValue("Version", "").ToString();
                     if (!RegisterVersion.Equals(VersionStr))
                     {
                         regKey.SetValue("Version", VersionStr);
@@ -547,7 +547,7 @@ namespace CyteTia
                 else
                 {
                     regKey = regLocalMachine.OpenSubKey(RegPath32, true);
-                    string RegisterVersion = regKey.GetValue("Version").ToString();
+                    string RegisterVersion = regKey.GetValue("Version", "").ToString();
                     if (!RegisterVersion.Equals(VersionStr))
                     {
                         regKey.SetValue("Version", VersionStr);
