@@ -129,7 +129,8 @@ static class Programs
             bool done = until != null ? seen.WaitOne(60000) : process.WaitForExit(60000);
             if (!process.HasExited)
                 process.Kill();
-            Assert.True(done, "The program did not get on:\n" + string.Join("\n", lines));
+            lock (lines)
+                Assert.True(done, "The program did not get on:\n" + string.Join("\n", lines));
             process.WaitForExit();
             lock (lines)
                 return new Run(lines.Where(l => l != null).ToList());
