@@ -88,6 +88,7 @@ namespace WinApp
                 }
             }
             GetPaperInfoFormServer();
+            if (dt_Alldatas == null) return;  // the catalogue could not be fetched, and the program ends
             cbPtypeName_SelectedIndexChanged(sender, e);
             label_Kinds.Text = cbPtypeName.Text;                   
         }
@@ -142,6 +143,7 @@ namespace WinApp
                 MessageBox.Show("從伺服器獲取紙型資料失敗，請檢查網路連接或稍後再試");
                 ClientData.SendMSG(ClientData.WebPrint_Client_Cancel, 0, 0, "Cancel", 0);  //send cancel msg to WebPrint.
                 Application.Exit();
+                return;  // Exit only closes the forms: nothing is left to list
             }
 
               

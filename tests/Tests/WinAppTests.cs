@@ -148,6 +148,7 @@ public class WinAppTests
         string folder = Programs.NewFolder();
         Run run = Programs.Run(folder, "url:WinApp_MyService_Service=" + Programs.FreePort() + ";OK", Order(folder));
         Assert.Equal(new[] { "從伺服器獲取紙型資料失敗，請檢查網路連接或稍後再試" }, run.Boxes);
+        Assert.DoesNotContain(run.Lines, l => l.Contains("Exception"));
         Assert.True(run.Ended);
     }
 
