@@ -810,13 +810,17 @@ namespace WinApp
                     // The animation thread is stopped before the bar is set to 1000, so it cannot
                     // reset the bar to 0 afterwards.
                     ProcessBarThread.Abort(); //抹殺線程
-                    UploadProgressBar.Value = 1000;
-                    pictureBox8.Visible = true;
-                    label_Success.Visible = true;
-                    label_Notice.Visible = false;
-                    label1.ForeColor = Color.Black;
-                    btn_CancelUpload.Visible = false;
-                    btn_BacktoOrderList.Visible = false;
+                    // This is the upload thread: the form's controls are set on the form's thread.
+                    Invoke((MethodInvoker)delegate
+                    {
+                        UploadProgressBar.Value = 1000;
+                        pictureBox8.Visible = true;
+                        label_Success.Visible = true;
+                        label_Notice.Visible = false;
+                        label1.ForeColor = Color.Black;
+                        btn_CancelUpload.Visible = false;
+                        btn_BacktoOrderList.Visible = false;
+                    });
                     MessageBox.Show(
                         "預覽圖將於兩個小時內產生, 完成後寄發 Email , 請於收到通知後至「我的印刷清單」檢視與付費.", "WinApp");
 
@@ -876,11 +880,11 @@ namespace WinApp
                 if (UploadProgressBar.Value < 900) // 進度條跑九成
                 {
                     System.Threading.Thread.Sleep(300);
-                    UploadProgressBar.Value = UploadProgressBar.Value + 100;
+                    SetTextMessage(UploadProgressBar.Value + 100); // set on the form's thread
                 }
                 else
                 {
-                    UploadProgressBar.Value = 0;
+                    SetTextMessage(0);
                 }
             }
         }

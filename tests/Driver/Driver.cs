@@ -7,6 +7,8 @@
 //   send:Code,d1,d2,path deliver WM_COPYDATA with ClientData.Code to the paper form, as Windows
 //                        delivers it to a process of this bitness
 //   url:Setting=Port     point one of WinApp's web service settings at another port on this machine
+//   check                a control used from a thread other than its own throws, as on Windows
+//                        under a debugger (CyteTia's Update form turns this off)
 // It prints what it sees, a line each: "box: text", "form: Name", "Name=Value", "end".
 using System;
 using System.Linq;
@@ -23,7 +25,8 @@ static class Driver
         string[] steps = (Environment.GetEnvironmentVariable("DRIVE") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string[] url in steps.Where(s => s.StartsWith("url:")).Select(s => s.Substring(4).Split('=')))
             WinApp.Properties.Settings.Default[url[0]] = ((string)WinApp.Properties.Settings.Default[url[0]]).Replace(":8731/", ":" + url[1] + "/");
-        new Thread(() => Play(steps.Where(s => !s.StartsWith("url:")).ToArray())) { IsBackground = true }.Start();
+        Control.CheckForIllegalCrossThreadCalls = steps.Contains("check");
+        new Thread(() => Play(steps.Where(s => !s.StartsWith("url:") && s != "check").ToArray())) { IsBackground = true }.Start();
         Assembly program = args[0] == "CyteTia" ? typeof(CyteTia.DownloadFile).Assembly : typeof(WinApp.ClientData).Assembly;
         program.EntryPoint.Invoke(null, new object[] { args.Skip(1).ToArray() });
         Console.WriteLine("end");

@@ -162,8 +162,9 @@ public class WinAppTests
         string[] order = Order(folder);
         string rescale = "click:btn_GotoOrderList;send:WebPrint_Ap_Rescale,1,0," + folder + ";";
 
-        Run run = Programs.RunUntil("btn_Next=下一步", folder, "url:WinApp_UploadService_WebPrinting=" + ((IPEndPoint)service.LocalEndpoint).Port + ";"
-            + "click:cBox_DoublePrint;wait:txt_Subtotal=450;" + rescale + "click:btn_Next;click:btn_GotoUpload;click:btn_CancelUpload;Cancel;"
+        // check: the upload's progress bar moves with the cross-thread check on.
+        Run run = Programs.RunUntil("btn_Next=下一步", folder, "check;url:WinApp_UploadService_WebPrinting=" + ((IPEndPoint)service.LocalEndpoint).Port + ";"
+            + "click:cBox_DoublePrint;wait:txt_Subtotal=450;" + rescale + "click:btn_Next;click:btn_GotoUpload;wait:UploadProgressBar=300;click:btn_CancelUpload;Cancel;"
             + "click:btn_BacktoOrderList;OK;click:btn_BacktoPaperPrintInfo;wait:txt_Subtotal=450;" + rescale + "wait:btn_Next=下一步", order);
         Assert.Equal(new[] { "確定要取消上傳嗎？", "確定要取消上傳嗎？" }, run.Boxes);
         Assert.Equal(new[] { "PaperPrintInfo", "ConfirmPaperScale", "ListOrderInfo", "Upload", "ListOrderInfo", "PaperPrintInfo", "ConfirmPaperScale" },
