@@ -576,7 +576,7 @@ namespace WinApp
             }
             else
             {
-                if (LocalUpload == 0)
+                if (LocalUpload == 0 && ProcessBarThread != null)
                 {
                     // Both threads are frozen while the confirmation dialog is open, so the bar
                     // stops moving and no data is sent until the user answers.
@@ -601,7 +601,7 @@ namespace WinApp
                     // ThreadStateException in the caller.
                     UploadThread.Resume(); //恢復上傳線程
                     UploadThread.Abort(); //抹殺線程
-                    if (LocalUpload == 0)
+                    if (LocalUpload == 0 && ProcessBarThread != null)
                     {
                         ProcessBarThread.Resume(); //恢復進度條線程
                         ProcessBarThread.Abort(); //抹殺線程
@@ -622,7 +622,7 @@ namespace WinApp
                     Canceled = 0;
                     Paused = 0;
                     UploadThread.Resume(); //恢復上傳線程
-                    if (LocalUpload == 0)
+                    if (LocalUpload == 0 && ProcessBarThread != null)
                     {
                         ProcessBarThread.Resume(); //恢復進度條線程
                     }
@@ -651,7 +651,7 @@ namespace WinApp
             else
             {
                 UploadThread.Suspend(); //掛起上傳線程
-                if (LocalUpload == 0)
+                if (LocalUpload == 0 && ProcessBarThread != null)
                 {
                     ProcessBarThread.Suspend(); //掛起進度條線程
                 }
@@ -670,7 +670,7 @@ namespace WinApp
                     Paused = 1;
                     UploadThread.Resume(); //恢復上傳線程
                     UploadThread.Abort(); //抹殺線程
-                    if ( LocalUpload == 0)
+                    if ( LocalUpload == 0 && ProcessBarThread != null)
                     {
                         ProcessBarThread.Resume(); //恢復進度條線程
                         ProcessBarThread.Abort(); //抹殺線程
@@ -690,7 +690,7 @@ namespace WinApp
                     Canceled = 0;
                     Paused = 0;
                     UploadThread.Resume(); //恢復上傳線程
-                    if (LocalUpload == 0)
+                    if (LocalUpload == 0 && ProcessBarThread != null)
                     {
                         ProcessBarThread.Resume(); //恢復進度條線程
                     }
