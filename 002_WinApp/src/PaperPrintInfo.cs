@@ -545,6 +545,8 @@ namespace WinApp
 
         private void cbPtypeName_SelectedIndexChanged(object sender, EventArgs e)      //加载一个外来程序入口InitSizeData
         {
+            // Clearing the data source for a reload raises this with nothing selected.
+            if (cbPtypeName.SelectedValue == null) return;
             string PtypeID = cbPtypeName.SelectedValue.ToString();      //类别
             DataTable dtPtype = filterProduct(PtypeID, MyTypeDT);       //过滤得到Ptype表
             dt_Product = dtPtype;
