@@ -1085,6 +1085,7 @@ namespace WinApp
                 catch(Exception exceptionx)
                 {
                     iResult = 404;
+                    break; // a missing chunk leaves the file incomplete, whatever follows
                 }
             }
             //關闭文件
