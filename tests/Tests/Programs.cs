@@ -21,6 +21,9 @@ public sealed class StandIns : IDisposable
 
     public StandIns()
     {
+        // Opens the display for the in-process tests now, while the test host is quiet: under a
+        // busy host the first connection now and then failed, and Mono keeps that failure.
+        new System.Windows.Forms.Label().Dispose();
         Serve(8730, "python3", "-m http.server --bind 127.0.0.1 8730 --directory \"" + Path.Combine(Programs.Root, "stubs", "UpdateServer") + "\"");
         Serve(8731, "mono", "\"" + Path.Combine(Programs.Bin, "PrintService.exe") + "\"");
     }
