@@ -116,6 +116,7 @@ static class Programs
         info.EnvironmentVariables["MONO_IOMAP"] = "all";
         List<string> lines = new List<string>();
         ManualResetEvent seen = new ManualResetEvent(false);
+        CountdownEvent closed = new CountdownEvent(2);  // both streams read to their end
         using (Process process = Process.Start(info))
         {
             DataReceivedEventHandler read = (s, e) =>
@@ -124,6 +125,8 @@ static class Programs
                     lines.Add(e.Data);
                 if (e.Data == until)
                     seen.Set();
+                if (e.Data == null)
+                    closed.Signal();
             };
             process.OutputDataReceived += read;
             process.ErrorDataReceived += read;
@@ -135,6 +138,7 @@ static class Programs
             lock (lines)
                 Assert.True(done, "The program did not get on:\n" + string.Join("\n", lines));
             process.WaitForExit();
+            closed.Wait(10000);  // Mono may still deliver the last lines after WaitForExit
             lock (lines)
                 return new Run(lines.Where(l => l != null).ToList());
         }
