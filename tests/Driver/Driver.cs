@@ -39,7 +39,15 @@ static class Driver
         while (true)
         {
             Thread.Sleep(100);
-            Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.IsHandleCreated).ToArray();
+            Form[] forms;
+            try
+            {
+                forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.IsHandleCreated).ToArray();
+            }
+            catch (InvalidOperationException)
+            {
+                continue;  // the program opened or closed a form meanwhile: look again
+            }
             foreach (Form form in forms.Where(f => seen.Add(f) && f.GetType().Name != "MessageBoxForm"))
                 Say("form: " + form.Name);
             Form box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && seen.Contains(f) && f.Tag == null);
