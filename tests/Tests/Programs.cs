@@ -19,10 +19,15 @@ public sealed class StandIns : IDisposable
 {
     readonly List<Process> servers = new List<Process>();
 
+    [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+    static extern IntPtr XOpenDisplay(IntPtr name);
+
     public StandIns()
     {
-        // Opens the display for the in-process tests now, while the test host is quiet: under a
-        // busy host the first connection now and then failed, and Mono keeps that failure.
+        // The test host's first connection to the display failed now and then, and Mono's
+        // WinForms keeps that failure for every in-process test: connect first, retrying.
+        for (int i = 0; i < 50 && XOpenDisplay(IntPtr.Zero) == IntPtr.Zero; i++)
+            Thread.Sleep(100);
         new System.Windows.Forms.Label().Dispose();
         Serve(8730, "python3", "-m http.server --bind 127.0.0.1 8730 --directory \"" + Path.Combine(Programs.Root, "stubs", "UpdateServer") + "\"");
         Serve(8731, "mono", "\"" + Path.Combine(Programs.Bin, "PrintService.exe") + "\"");
