@@ -19,7 +19,7 @@ public class WinAppTests
     static string[] Order(string folder, string password = "demo123")
     {
         File.WriteAllText(Path.Combine(folder, "package.zip"), "print package");
-        File.Copy(Path.Combine(Programs.Root, "002_WinApp", "src", "Resources", "tick.png"), Path.Combine(folder, "WebThumb-1.png"));
+        File.Copy(Path.Combine(Programs.Root, "WinApp", "src", "Resources", "tick.png"), Path.Combine(folder, "WebThumb-1.png"));
         return new[] { "WinApp", "demo", password, "3", "2", "0", "1", Path.Combine(folder, "package.zip") };
     }
 
@@ -101,7 +101,7 @@ public class WinAppTests
     {
         string folder = Programs.NewFolder();
         string[] order = Order(folder);
-        File.Copy(Path.Combine(Programs.Root, "002_WinApp", "src", "Resources", "PM8_bg.png"), Path.Combine(folder, "WebThumb-2.png"));
+        File.Copy(Path.Combine(Programs.Root, "WinApp", "src", "Resources", "PM8_bg.png"), Path.Combine(folder, "WebThumb-2.png"));
         string[] before = OrderFolders();
 
         Run run = Programs.Run(folder, Ordered + "send:WebPrint_Ap_Rescale,2,1," + folder
