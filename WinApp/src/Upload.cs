@@ -151,7 +151,7 @@ namespace WinApp
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager e = new System.ComponentModel.ComponentResourceManager(typeof(
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(
                 Upload));
             label_Notice = new System.Windows.Forms.Label();
             UploadProgressBar = new System.Windows.Forms.ProgressBar();
@@ -252,18 +252,18 @@ namespace WinApp
             // groupBox1
             // 
             groupBox1.BackColor = System.Drawing.Color.Transparent;
-            groupBox1.Controls.Add((System.Windows.Forms.Control)pictureBox4);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)pictureBox1);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)label5);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)label4);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)pictureBox8);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)pictureBox7);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)pictureBox3);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)pictureBox2);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)label1);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)label7);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)label3);
-            groupBox1.Controls.Add((System.Windows.Forms.Control)label2);
+            groupBox1.Controls.Add(pictureBox4);
+            groupBox1.Controls.Add(pictureBox1);
+            groupBox1.Controls.Add(label5);
+            groupBox1.Controls.Add(label4);
+            groupBox1.Controls.Add(pictureBox8);
+            groupBox1.Controls.Add(pictureBox7);
+            groupBox1.Controls.Add(pictureBox3);
+            groupBox1.Controls.Add(pictureBox2);
+            groupBox1.Controls.Add(label1);
+            groupBox1.Controls.Add(label7);
+            groupBox1.Controls.Add(label3);
+            groupBox1.Controls.Add(label2);
             groupBox1.Location = new System.Drawing.Point(-1, -8);
             groupBox1.Name = "groupBox1";
             groupBox1.Size = new System.Drawing.Size(141, 478);
@@ -273,7 +273,7 @@ namespace WinApp
             // pictureBox4
             // 
             pictureBox4.BackgroundImage = 
-                ((System.Drawing.Image)(WinApp.Properties.Resources.tick));
+                WinApp.Properties.Resources.tick;
             pictureBox4.Location = new System.Drawing.Point(11, 167);
             pictureBox4.Name = "pictureBox4";
             pictureBox4.Size = new System.Drawing.Size(13, 13);
@@ -283,7 +283,7 @@ namespace WinApp
             // pictureBox1
             // 
             pictureBox1.BackgroundImage = 
-                ((System.Drawing.Image)(WinApp.Properties.Resources.tick));
+                WinApp.Properties.Resources.tick;
             pictureBox1.Location = new System.Drawing.Point(11, 125);
             pictureBox1.Name = "pictureBox1";
             pictureBox1.Size = new System.Drawing.Size(13, 13);
@@ -319,7 +319,7 @@ namespace WinApp
             // pictureBox8
             // 
             pictureBox8.BackgroundImage = 
-                ((System.Drawing.Image)(WinApp.Properties.Resources.tick));
+                WinApp.Properties.Resources.tick;
             pictureBox8.Location = new System.Drawing.Point(11, 247);
             pictureBox8.Name = "pictureBox8";
             pictureBox8.Size = new System.Drawing.Size(13, 13);
@@ -329,7 +329,7 @@ namespace WinApp
             // pictureBox7
             // 
             pictureBox7.BackgroundImage = 
-                ((System.Drawing.Image)(WinApp.Properties.Resources.tick));
+                WinApp.Properties.Resources.tick;
             pictureBox7.Location = new System.Drawing.Point(11, 207);
             pictureBox7.Name = "pictureBox7";
             pictureBox7.Size = new System.Drawing.Size(13, 13);
@@ -339,7 +339,7 @@ namespace WinApp
             // pictureBox3
             // 
             pictureBox3.BackgroundImage = 
-                ((System.Drawing.Image)(WinApp.Properties.Resources.tick));
+                WinApp.Properties.Resources.tick;
             pictureBox3.Location = new System.Drawing.Point(11, 80);
             pictureBox3.Name = "pictureBox3";
             pictureBox3.Size = new System.Drawing.Size(13, 13);
@@ -349,7 +349,7 @@ namespace WinApp
             // pictureBox2
             // 
             pictureBox2.BackgroundImage = 
-                ((System.Drawing.Image)(WinApp.Properties.Resources.tick));
+                WinApp.Properties.Resources.tick;
             pictureBox2.Location = new System.Drawing.Point(11, 37);
             pictureBox2.Name = "pictureBox2";
             pictureBox2.Size = new System.Drawing.Size(13, 13);
@@ -466,24 +466,24 @@ namespace WinApp
             // 
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             BackgroundImage = 
-                ((System.Drawing.Image)(WinApp.Properties.Resources.PM8_bg));
+                WinApp.Properties.Resources.PM8_bg;
             ClientSize = new System.Drawing.Size(609, 468);
             ControlBox = false;
-            Controls.Add((System.Windows.Forms.Control)label_Info);
-            Controls.Add((System.Windows.Forms.Control)btn_PayNow);
-            Controls.Add((System.Windows.Forms.Control)btn_PayLater);
-            Controls.Add((System.Windows.Forms.Control)label_Success);
-            Controls.Add((System.Windows.Forms.Control)groupBox1);
-            Controls.Add((System.Windows.Forms.Control)textBox1);
-            Controls.Add((System.Windows.Forms.Control)btn_BacktoOrderList);
-            Controls.Add((System.Windows.Forms.Control)btn_CancelUpload);
-            Controls.Add((System.Windows.Forms.Control)UploadProgressBar);
-            Controls.Add((System.Windows.Forms.Control)label_Notice);
+            Controls.Add(label_Info);
+            Controls.Add(btn_PayNow);
+            Controls.Add(btn_PayLater);
+            Controls.Add(label_Success);
+            Controls.Add(groupBox1);
+            Controls.Add(textBox1);
+            Controls.Add(btn_BacktoOrderList);
+            Controls.Add(btn_CancelUpload);
+            Controls.Add(UploadProgressBar);
+            Controls.Add(label_Notice);
             Font = new System.Drawing.Font("PMingLiU", 10F, 
                 System.Drawing.FontStyle.Regular, 
                 System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
             FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-            Icon = ((System.Drawing.Icon)(e.GetObject("$this.Icon")));
+            Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             MaximizeBox = false;
             MinimizeBox = false;
             Name = "Upload";
@@ -977,10 +977,10 @@ namespace WinApp
                 }
                 else
                 {
-                    UploadProgressBar.Value = Convert.ToInt32(ipos);
+                    UploadProgressBar.Value = ipos;
                 }
             }
-            else if (Convert.ToInt32(ipos) == 1000)
+            else if (ipos == 1000)
             {
                 UploadProgressBar.Value = 1000;
                 btn_CancelUpload.Enabled = false;
