@@ -1139,10 +1139,10 @@ namespace WinApp
         /// PaperKinds, PaperSize, PaperTexture, PaperCount, Address, Tel, Subtotal, Fare, Total, SN
         /// and DoublePrint.
         /// </summary>
-        private string DoPOSTHttpRequest(string var1, string var2, string var3,
-            string var4, string var5, string var6, string var7, string var8,
-            string var9, string var10, string var11, string var12, 
-            string var13) 
+        private string DoPOSTHttpRequest(string userID, string consignee, string paperKinds,
+            string paperSize, string paperTexture, string paperCount, string address, string tel,
+            string subtotal, string fare, string total, string sn, 
+            string doublePrint) 
         {
             //設定Http
             string URL = WebServiceURL + "/" + "GetOrderDetail";
@@ -1175,32 +1175,32 @@ namespace WinApp
                 ("DoublePrint");
 
             Parameter_User_ID = Parameter_User_ID + "=" +
-                System.Web.HttpUtility.UrlEncode(var1) + "&";
+                System.Web.HttpUtility.UrlEncode(userID) + "&";
             Parameter_Consignee = Parameter_Consignee + "=" +
-                System.Web.HttpUtility.UrlEncode(var2) + "&";
+                System.Web.HttpUtility.UrlEncode(consignee) + "&";
             Parameter_PaperKinds = Parameter_PaperKinds + "=" +
-                System.Web.HttpUtility.UrlEncode(var3) + "&";
+                System.Web.HttpUtility.UrlEncode(paperKinds) + "&";
             Parameter_PaperSize = Parameter_PaperSize + "=" +
-                System.Web.HttpUtility.UrlEncode(var4) + "&";
+                System.Web.HttpUtility.UrlEncode(paperSize) + "&";
             Parameter_PaperTexture = Parameter_PaperTexture + "=" +
-                System.Web.HttpUtility.UrlEncode(var5) + "&";
+                System.Web.HttpUtility.UrlEncode(paperTexture) + "&";
             Parameter_PaperCount = Parameter_PaperCount + "=" +
-                System.Web.HttpUtility.UrlEncode(var6) + "&";
+                System.Web.HttpUtility.UrlEncode(paperCount) + "&";
             Parameter_Address = Parameter_Address + "=" +
-                System.Web.HttpUtility.UrlEncode(var7) + "&";
+                System.Web.HttpUtility.UrlEncode(address) + "&";
             Parameter_Tel = Parameter_Tel + "=" +
-                System.Web.HttpUtility.UrlEncode(var8) + "&";
+                System.Web.HttpUtility.UrlEncode(tel) + "&";
             Parameter_Subtotal = Parameter_Subtotal + "=" +
-                System.Web.HttpUtility.UrlEncode(var9) + "&";
+                System.Web.HttpUtility.UrlEncode(subtotal) + "&";
             Parameter_Fare = Parameter_Fare + "=" +
-                System.Web.HttpUtility.UrlEncode(var10) + "&";
+                System.Web.HttpUtility.UrlEncode(fare) + "&";
             Parameter_Total = Parameter_Total + "=" +
-                System.Web.HttpUtility.UrlEncode(var11) + "&";
+                System.Web.HttpUtility.UrlEncode(total) + "&";
             Parameter_SN = Parameter_SN + "=" +
-                System.Web.HttpUtility.UrlEncode(var12) + "&";
+                System.Web.HttpUtility.UrlEncode(sn) + "&";
             // The last pair has no trailing "&".
             Parameter_DoublePrint = Parameter_DoublePrint + "=" +
-                System.Web.HttpUtility.UrlEncode(var13);
+                System.Web.HttpUtility.UrlEncode(doublePrint);
 
             string strSendValue = Parameter_User_ID + Parameter_Consignee + 
                 Parameter_PaperKinds + Parameter_PaperSize + 
@@ -1235,7 +1235,7 @@ namespace WinApp
         /// Posts MyUID, DocNum and PiFileName to SendToListener. The response is never requested,
         /// so nothing the server sends back is read.
         /// </summary>
-        private void DoPOSTSend(string var1, string var2, string var3)
+        private void DoPOSTSend(string myUID, string docNum, string piFileName)
         {
             //設定Http
             string URL = WebServiceURL + "/" + "SendToListener";
@@ -1251,11 +1251,11 @@ namespace WinApp
                 ("PiFileName");
 
             Parameter_MyUID = Parameter_MyUID + "=" +
-                System.Web.HttpUtility.UrlEncode(var1) + "&";
+                System.Web.HttpUtility.UrlEncode(myUID) + "&";
             Parameter_DocNum = Parameter_DocNum + "=" +
-                System.Web.HttpUtility.UrlEncode(var2) + "&";
+                System.Web.HttpUtility.UrlEncode(docNum) + "&";
             Parameter_PiFileName = Parameter_PiFileName + "=" +
-                System.Web.HttpUtility.UrlEncode(var3);
+                System.Web.HttpUtility.UrlEncode(piFileName);
 
             string strSendValue = Parameter_MyUID + Parameter_DocNum + 
                 Parameter_PiFileName;
