@@ -527,9 +527,6 @@ namespace CyteTia
                 return;
             }
 
-            string VersionStr = Version.ToString();
-            string RegPathStr = RegPath.ToString();
-
             try
             {
                 string RegPath32 = GetUpdateData("WriteReg", "RegPath_32", IniFile);
@@ -539,18 +536,18 @@ namespace CyteTia
                 if ((regKey = regLocalMachine.OpenSubKey(RegPath64, true)) != null)
                 {
                     string RegisterVersion = regKey.GetValue("Version", "").ToString();
-                    if (!RegisterVersion.Equals(VersionStr))
+                    if (!RegisterVersion.Equals(Version))
                     {
-                        regKey.SetValue("Version", VersionStr);
+                        regKey.SetValue("Version", Version);
                     }
                 }
                 else
                 {
                     regKey = regLocalMachine.OpenSubKey(RegPath32, true);
                     string RegisterVersion = regKey.GetValue("Version", "").ToString();
-                    if (!RegisterVersion.Equals(VersionStr))
+                    if (!RegisterVersion.Equals(Version))
                     {
-                        regKey.SetValue("Version", VersionStr);
+                        regKey.SetValue("Version", Version);
                     }
                 }
                 regKey.Close();
