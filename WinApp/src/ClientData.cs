@@ -84,7 +84,7 @@ namespace WinApp
         [DllImport("User32.dll", EntryPoint = "FindWindow")]
         private static extern int FindWindow(string lpClassName, string lpWindowName);
 
-        const int WM_COPYDATA = 0x004A;
+        internal const int WM_COPYDATA = 0x004A;
 
         /// <summary>
         /// 傳送訊息

@@ -645,7 +645,7 @@ namespace WinApp
             {
                 // WM_COPYDATA. dwData carries the message code, and lpData points to the sender's
                 // WebStruct.
-                case 0x004A:    // WM_COPYDATA
+                case ClientData.WM_COPYDATA:
                     COPYDATASTRUCT cds = new COPYDATASTRUCT();        //也是一組資訊
                     Type mytype = cds.GetType();
                     cds = (COPYDATASTRUCT)m.GetLParam(mytype);

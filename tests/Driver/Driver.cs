@@ -97,7 +97,7 @@ static class Driver
             cbData = Marshal.SizeOf(web), lpData = copy };
         IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(cds));
         Marshal.StructureToPtr(cds, lParam, false);
-        object[] message = { Message.Create(form.Handle, 0x004A, IntPtr.Zero, lParam) };
+        object[] message = { Message.Create(form.Handle, WinApp.ClientData.WM_COPYDATA, IntPtr.Zero, lParam) };
         typeof(Form).GetMethod("DefWndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, message);
     }
 }
