@@ -172,8 +172,8 @@ namespace WinApp
             DataTable dtNeed = dtAll.Clone();      //同列表
             // The value is quoted into a DataTable filter expression, so a single quote inside it
             // would end the literal.
-            string auth = string.Format("PtypeID='{0}' ", PtypeID);  //format  查询where ID = xxx , 
-            DataRow[] rows = dtAll.Select(auth);     //过滤后assign到rows
+            string filter = string.Format("PtypeID='{0}' ", PtypeID);  //format  查询where ID = xxx , 
+            DataRow[] rows = dtAll.Select(filter);     //过滤后assign到rows
 
             foreach (DataRow row in rows)               //将过滤后的值导入dt list
                 dtNeed.ImportRow(row);
@@ -396,7 +396,7 @@ namespace WinApp
         private DataTable GetTypeByKindNO(string PtypeID,int BePaint, DataTable dtAll)    //根据KIND获得Ptype集合
         {
             DataTable dtNeed = dtAll.Clone();      //同列表                  
-            string auth;
+            string filter;
             string strPaper = "模造";
             string strPaperHead = "A4";
 
@@ -406,22 +406,22 @@ namespace WinApp
                 {
                     if (PtypeID == "2")
                     {
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND material LIKE '%{1}%' ", PtypeID, strPaper);         //對聯是兩面一定要現出兩面
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND material LIKE '%{1}%' ", PtypeID, strPaper);         //對聯是兩面一定要現出兩面
                     }
                     else
                     {
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='V' AND material LIKE '%{1}%' ", PtypeID, strPaper);
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='V' AND material LIKE '%{1}%' ", PtypeID, strPaper);
                     }
                 }
                 else
                 {
                     if (PtypeID == "2")
                     {
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND material LIKE '%{1}%' ", PtypeID, strPaper);
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND material LIKE '%{1}%' ", PtypeID, strPaper);
                     }
                     else
                     {
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='W' AND material LIKE '%{1}%' ", PtypeID, strPaper);
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='W' AND material LIKE '%{1}%' ", PtypeID, strPaper);
                     }
                 }
                 
@@ -432,38 +432,38 @@ namespace WinApp
                 {
                     if (PtypeID == "2")
                     {
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1", PtypeID);         //對聯是兩面一定要現出兩面
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1", PtypeID);         //對聯是兩面一定要現出兩面
                     }
                     else if (PtypeID == "1")
                     {
                         // The OR is grouped, so an A4 row joins only with this PtypeID, on
                         // shelf and face V, whatever its material.
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='V' AND (material NOT LIKE '%{2}%' OR FinishedSize LIKE '%{1}%') ", PtypeID, strPaperHead, strPaper);         //名片只有報價指定的大小正面，頭版頭頁一張是藝術填色，所以沒有模造紙
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='V' AND (material NOT LIKE '%{2}%' OR FinishedSize LIKE '%{1}%') ", PtypeID, strPaperHead, strPaper);         //名片只有報價指定的大小正面，頭版頭頁一張是藝術填色，所以沒有模造紙
                     }
                     else
                     {   //身份證
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='V' ", PtypeID);
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='V' ", PtypeID);
                     }
                 }
                 else
                 {
                     if (PtypeID == "2")
                     {
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1", PtypeID);         //對聯是兩面一定要現出兩面
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1", PtypeID);         //對聯是兩面一定要現出兩面
                     }
                     else if (PtypeID == "1")
                     {
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='W' AND material NOT LIKE '%{1}%' ", PtypeID, strPaper);         //名片只有報價指定的大小正面，頭版頭頁一張是藝術填色，所以沒有模造紙
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='W' AND material NOT LIKE '%{1}%' ", PtypeID, strPaper);         //名片只有報價指定的大小正面，頭版頭頁一張是藝術填色，所以沒有模造紙
                     }
                     else
                     {   //身份證
-                        auth = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='W' ", PtypeID);
+                        filter = string.Format("PtypeID='{0}' AND IsOnShelf=1 AND Face='W' ", PtypeID);
                     }
                 }
             }
                        
 
-            DataRow[] rows = dtAll.Select(auth);     //过滤后assign到rows
+            DataRow[] rows = dtAll.Select(filter);     //过滤后assign到rows
 
             foreach (DataRow row in rows)               //将过滤后的值导入dt list
                 dtNeed.ImportRow(row);
@@ -489,8 +489,8 @@ namespace WinApp
         private DataTable GetMaterialBySize(string PtypeID,string size, DataTable dtAll)    //根据Size获得Material集合
         {
             DataTable dtNeed = dtAll.Clone();      //同列表
-            string auth = string.Format("PtypeID='{0}' AND FinishedSize='{1}'", PtypeID,size);   //20140523
-            DataRow[] rows = dtAll.Select(auth);     //过滤后assign到rows
+            string filter = string.Format("PtypeID='{0}' AND FinishedSize='{1}'", PtypeID,size);   //20140523
+            DataRow[] rows = dtAll.Select(filter);     //过滤后assign到rows
             foreach (DataRow row in rows)               //将过滤后的值导入dt list
                 dtNeed.ImportRow(row);
             return dtNeed;      //过滤得到的数据
@@ -499,8 +499,8 @@ namespace WinApp
         {
             DataTable dtNeed = dtAll.Clone();      //同列表
             
-            string auth = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}'", PtypeID, size, Material);
-            DataRow[] rows = dtAll.Select(auth);     //筛选出Quantity
+            string filter = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}'", PtypeID, size, Material);
+            DataRow[] rows = dtAll.Select(filter);     //筛选出Quantity
 
             foreach (DataRow row in rows)               //将过滤后的值导入dt list
                 dtNeed.ImportRow(row);
@@ -510,17 +510,17 @@ namespace WinApp
         private DataTable GetPriceByCount(string PtypeID, string size, string Material, string count, DataTable dtAll)
         {
             DataTable dtNeed = dtAll.Clone();      //同列表
-            string auth;
+            string filter;
             if (cBox_DoublePrint.Checked || PtypeID == "2")
-                auth = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}' AND quantity='{3}' AND Face='W' ", PtypeID, size, Material, count);   //判斷要不要印刷雙面對聯強制雙面在此
+                filter = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}' AND quantity='{3}' AND Face='W' ", PtypeID, size, Material, count);   //判斷要不要印刷雙面對聯強制雙面在此
             else
-                auth = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}' AND quantity='{3}' AND Face='V' ", PtypeID, size, Material, count);  
+                filter = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}' AND quantity='{3}' AND Face='V' ", PtypeID, size, Material, count);  
 
             // Face is not filtered here. GetTypeByKindNO already limited MyTypeDT to one face,
             // except for kind 2, which keeps both.
-            auth = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}' AND quantity='{3}' ", PtypeID, size, Material, count);       //判斷要不要印刷雙面先去掉
+            filter = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}' AND quantity='{3}' ", PtypeID, size, Material, count);       //判斷要不要印刷雙面先去掉
             
-            DataRow[] rows = dtAll.Select(auth);     //筛选出Quantity
+            DataRow[] rows = dtAll.Select(filter);     //筛选出Quantity
 
             foreach (DataRow row in rows)               //将过滤后的值导入dt list
                 dtNeed.ImportRow(row);
@@ -531,9 +531,9 @@ namespace WinApp
         {
             DataTable dtNeed = dtAll.Clone();      //同列表
 
-            string auth = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}' AND quantity='{3}' AND amount ='{4}'", PtypeID, size, Material, count, price);
+            string filter = string.Format("PtypeID='{0}' AND FinishedSize='{1}' AND material='{2}' AND quantity='{3}' AND amount ='{4}'", PtypeID, size, Material, count, price);
 
-            DataRow[] rows = dtAll.Select(auth);
+            DataRow[] rows = dtAll.Select(filter);
             foreach (DataRow row in rows)               //将过滤后的值导入dt list
                 dtNeed.ImportRow(row);
             return dtNeed;      //过滤得到的数据
