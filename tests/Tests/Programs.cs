@@ -113,6 +113,18 @@ static class Programs
     /// </summary>
     public static Run RunUntil(string until, string folder, string drive, params string[] args)
     {
+        // Now and then Mono crashed in native code (SIGSEGV) while CyteTia drew on its main
+        // thread and showed its boxes and windows from another: such a run is started again.
+        for (int tries = 1; ; tries++)
+        {
+            Run run = RunOnce(until, folder, drive, args);
+            if (tries == 3 || !run.Lines.Any(l => l.Contains("Native Crash Reporting")))
+                return run;
+        }
+    }
+
+    static Run RunOnce(string until, string folder, string drive, string[] args)
+    {
         ProcessStartInfo info = new ProcessStartInfo("mono", string.Join(" ", new[] { "Driver.exe" }.Concat(args).Select(a => "\"" + a + "\"")))
         {
             UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = folder
